@@ -1,0 +1,12 @@
+namespace Busylight
+{
+    internal class BusylightHandler
+    {
+        internal UsbHandler usbHandler;
+
+        internal BusylightHandler()
+        {
+            usbHandler = new UsbHandler();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Busylight
+{
+    public enum BusylightJingleClip
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Busylight
+{
+    public enum BusylightVolume
+    {
+        Mute
+    }
+}

@@ -1,0 +1,12 @@
+namespace Busylight
+{
+    public class SDK
+    {
+        internal BusylightHandler busylightHandler;
+
+        public SDK()
+        {
+            busylightHandler = new BusylightHandler();
+        }
+    }
+}
