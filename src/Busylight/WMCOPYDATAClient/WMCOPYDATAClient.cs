@@ -64,7 +64,7 @@ namespace Busylight.WMCOPYDATAClient
 
         public void Disconnect()
         {
-
+            timer.Dispose();
         }
 
         /// <summary>
