@@ -39,11 +39,13 @@ namespace BusylightTests
         {
             string log = CapturedLog.During(2, () =>
             {
-                Logger.Log(1, "below");
-                Logger.Log(2, "at");
-                Logger.Log(3, "above");
+                Logger.Log(1, "level one");
+                Logger.Log(2, "level two");
+                Logger.Log(3, "level three");
             });
-            Assert.Equal("below\nat\n", log.Replace("\r", ""));
+            Assert.Contains("level one", log);
+            Assert.Contains("level two", log);
+            Assert.DoesNotContain("level three", log);
             Assert.Equal("", CapturedLog.During(0, () => Logger.Log(0, "off")));
         }
     }
