@@ -15,7 +15,6 @@ namespace Busylight {
             foreach (var c in _lastdefaultcommand) {
                 c.AudioByte = 128;
             }
-            _lastdefaultcommand = defaultcommand;
         }
 
         /// <summary>

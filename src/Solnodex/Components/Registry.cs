@@ -46,8 +46,10 @@ namespace Solnodex.Components
                     break;
             }
 
-            var val = Microsoft.Win32.RegistryKey.OpenBaseKey(hive, view);
-            return val.OpenSubKey(subKeyName, writable);
+            using (var val = Microsoft.Win32.RegistryKey.OpenBaseKey(hive, view))
+            {
+                return val.OpenSubKey(subKeyName, writable);
+            }
         }
 
         /// <summary>
@@ -57,19 +59,20 @@ namespace Solnodex.Components
         {
             object val = null;
             // Creates the per-user key if absent, so reading a setting can write to the registry.
-            Microsoft.Win32.RegistryKey hkcuKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(regString);
-	        Microsoft.Win32.RegistryKey hklmKey = _openSubKey(Microsoft.Win32.Registry.LocalMachine, regString, false, Solnodex.Components.Registry.RegWow64Options.KEY_WOW64_64KEY);
-
-            if (hkcuKey != null)
+            using (Microsoft.Win32.RegistryKey hkcuKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(regString))
+	        using (Microsoft.Win32.RegistryKey hklmKey = _openSubKey(Microsoft.Win32.Registry.LocalMachine, regString, false, Solnodex.Components.Registry.RegWow64Options.KEY_WOW64_64KEY))
             {
-                val = hkcuKey.GetValue(name);
-            }
-
-            if (val == null)
-            {
-                if (hklmKey != null)
+                if (hkcuKey != null)
                 {
-                    val = hklmKey.GetValue(name);
+                    val = hkcuKey.GetValue(name);
+                }
+
+                if (val == null)
+                {
+                    if (hklmKey != null)
+                    {
+                        val = hklmKey.GetValue(name);
+                    }
                 }
             }
 

@@ -34,25 +34,26 @@ namespace Zentadex.Components
         /// <summary>
         /// Looks in the current user key first, then in the 64-bit view of the local machine key,
         /// then falls back to the default. CreateSubKey creates the user key if it does not exist,
-        /// so reading has the side effect of writing. Neither key is disposed.
+        /// so reading has the side effect of writing. Both keys are disposed after the read.
         /// </summary>
         private static Object GetValue(string name, object defaultvalue)
         {
             Object o = null;
 
-            RegistryKey usrkey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(regString);
-            RegistryKey mchkey = _openSubKey(Microsoft.Win32.Registry.LocalMachine, regString, false, RegWow64Options.KEY_WOW64_64KEY);
-
-            if (usrkey != null)
+            using (RegistryKey usrkey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(regString))
+            using (RegistryKey mchkey = _openSubKey(Microsoft.Win32.Registry.LocalMachine, regString, false, RegWow64Options.KEY_WOW64_64KEY))
             {
-                o = usrkey.GetValue(name);
-            }
-
-            if (o == null)
-            {
-                if (mchkey != null)
+                if (usrkey != null)
                 {
-                    o = mchkey.GetValue(name);
+                    o = usrkey.GetValue(name);
+                }
+
+                if (o == null)
+                {
+                    if (mchkey != null)
+                    {
+                        o = mchkey.GetValue(name);
+                    }
                 }
             }
 
@@ -106,8 +107,10 @@ namespace Zentadex.Components
 
             // Opening a base key with an explicit view is what selects the 32-bit or 64-bit
             // registry. Returns null if the subkey is missing.
-            RegistryKey regKey = RegistryKey.OpenBaseKey(hive, view);
-            return regKey.OpenSubKey(subKeyName, writable);
+            using (RegistryKey regKey = RegistryKey.OpenBaseKey(hive, view))
+            {
+                return regKey.OpenSubKey(subKeyName, writable);
+            }
         }
 
     }
