@@ -120,7 +120,7 @@ namespace Busylight.WMCOPYDATAClient
             IntPtr hWnd = FindWindow(null, "kuandoHUBHandle");
 
             // Send the message
-            int result = SendMessage(hWnd, WM_COPYDATA, IntPtr.Zero, buffer);
+            SendMessage(hWnd, WM_COPYDATA, IntPtr.Zero, buffer);
 
             // Free the memory
             Marshal.FreeHGlobal(cds.lpData);
@@ -921,7 +921,7 @@ namespace Busylight.WMCOPYDATAClient
         {
             string handle = _blsdk.busylightHandler.usbHandler.WindowHandle.ToString();
 
-            BusylightHubCommand tmp1 = new BusylightHubCommand()
+            BusylightHubCommand cmd = new BusylightHubCommand()
             {
                 action = "Capabilities",
                 eventtype = "",
@@ -929,7 +929,7 @@ namespace Busylight.WMCOPYDATAClient
                 sender = "",
                 parameter = handle
             };
-            string json = JsonSerializer.Serialize(tmp1);
+            string json = JsonSerializer.Serialize(cmd);
             this.SendMessage(json);
 
         }
