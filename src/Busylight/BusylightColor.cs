@@ -44,8 +44,7 @@ namespace Busylight
 		{
 			get
 			{
-				BusylightColor b = new BusylightColor() { RedRgbValue = 255, GreenRgbValue = 0, BlueRgbValue = 0 };
-				return b;
+				return new BusylightColor() { RedRgbValue = 255, GreenRgbValue = 0, BlueRgbValue = 0 };
 			}
 		}
 
@@ -53,8 +52,7 @@ namespace Busylight
 		{
 			get
 			{
-				BusylightColor b = new BusylightColor() { BlueRgbValue = 0, GreenRgbValue = 255, RedRgbValue = 0 };
-				return b;
+				return new BusylightColor() { BlueRgbValue = 0, GreenRgbValue = 255, RedRgbValue = 0 };
 			}
 		}
 
@@ -62,8 +60,7 @@ namespace Busylight
 		{
 			get
 			{
-				BusylightColor b = new BusylightColor() { BlueRgbValue = 255, GreenRgbValue = 0, RedRgbValue = 0 };
-				return b;
+				return new BusylightColor() { BlueRgbValue = 255, GreenRgbValue = 0, RedRgbValue = 0 };
 			}
 		}
 
@@ -71,8 +68,7 @@ namespace Busylight
 		{
 			get
 			{
-				BusylightColor b = new BusylightColor() { RedRgbValue = 255, GreenRgbValue = 255, BlueRgbValue = 0 };
-				return b;
+				return new BusylightColor() { RedRgbValue = 255, GreenRgbValue = 255, BlueRgbValue = 0 };
 			}
 		}
 
@@ -80,8 +76,7 @@ namespace Busylight
         {
             get
             { 
-                BusylightColor b = new BusylightColor() { RedRgbValue = 0, GreenRgbValue = 0, BlueRgbValue = 0 };
-                return b;
+                return new BusylightColor() { RedRgbValue = 0, GreenRgbValue = 0, BlueRgbValue = 0 };
             }
         }
 

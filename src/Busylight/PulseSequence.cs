@@ -12,8 +12,7 @@ namespace Busylight
         {
             get
             {
-                PulseSequence p = new PulseSequence();
-                return p;
+                return new PulseSequence();
             }
         }
     }
