@@ -77,7 +77,7 @@ namespace Busylight
         {
             Dictionary<string, BusylightDeviceOptions> options = new Dictionary<string, BusylightDeviceOptions>();
 
-            PulseSequence defaultPulseSequence = DevicePulseSequence.FindDefaultSquence(sequences);
+            PulseSequence defaultPulseSequence = DevicePulseSequence.FindDefaultSequence(sequences);
             BusylightVolume defaultVolume = BusylightDeviceVolume.FindDefaultVolume(volumes);
 
             foreach (DevicePulseSequence dps in sequences)

@@ -11,7 +11,7 @@ namespace Busylight
         /// Takes the sequence of the first entry with a null or empty id, and returns the standard
         /// sequence when there is none.
         /// </summary>
-        internal static PulseSequence FindDefaultSquence(List<DevicePulseSequence> sequences)
+        internal static PulseSequence FindDefaultSequence(List<DevicePulseSequence> sequences)
         {
             PulseSequence ps = PulseSequence.Standard;
             foreach (DevicePulseSequence dps in sequences)
