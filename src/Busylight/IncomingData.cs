@@ -39,13 +39,13 @@ namespace Busylight
         /// </summary>
         /// <param name="buffer">Data buffer</param>
         /// <param name="start">Start position in bytes</param>
-        /// <param name="ends">Number of bytes to format</param>
-        internal static string BinToHexString(byte[] buffer, int start, int ends)
+        /// <param name="count">Number of bytes to format</param>
+        internal static string BinToHexString(byte[] buffer, int start, int count)
         {
             StringBuilder res = new StringBuilder();
-            // The string holds exactly ends * 2 characters, and zero bytes gives an empty string.
+            // The string holds exactly count * 2 characters, and zero bytes gives an empty string.
             // For example, bytes 0x0A and 0xFF give "0AFF".
-            for (int cnt = 0; cnt < ends; cnt++)
+            for (int cnt = 0; cnt < count; cnt++)
             {
                 // X2 keeps the leading zero, so every byte takes exactly two characters and the
                 // output can be split back into bytes by position.
