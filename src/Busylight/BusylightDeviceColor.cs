@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Busylight
 {
-	public class BusylightDeviceColor : Busylight.iBusylightDeviceColor
+	public class BusylightDeviceColor : iBusylightDeviceColor
 	{
 		public string uniqueid { get; set; }
         public BusylightColor busylightColor { get; set; }

@@ -60,7 +60,7 @@ namespace Solnodex.Components
             object val = null;
             // Creates the per-user key if absent, so reading a setting can write to the registry.
             using (Microsoft.Win32.RegistryKey hkcuKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(regString))
-	        using (Microsoft.Win32.RegistryKey hklmKey = _openSubKey(Microsoft.Win32.Registry.LocalMachine, regString, false, Solnodex.Components.Registry.RegWow64Options.KEY_WOW64_64KEY))
+            using (Microsoft.Win32.RegistryKey hklmKey = _openSubKey(Microsoft.Win32.Registry.LocalMachine, regString, false, RegWow64Options.KEY_WOW64_64KEY))
             {
                 if (hkcuKey != null)
                 {
